@@ -38,6 +38,27 @@ namespace AutoUpdateApp
             }
         }
 
+        /// <summary>
+        /// Lists the updates not installed. lstUnUpdate holds each update at the same index as its
+        /// entry in lstUpdate, so that InstallUpdate can take the chosen rows from it.
+        /// </summary>
+        static public void GetUnUpdate(ref List<UpdateEntry> lstUpdate, ref List<IUpdate3> lstUnUpdate)
+        {
+            UpdateSearcherClass updateSearch = new UpdateSearcherClass();
+
+            foreach (IUpdate3 update in updateSearch.Search("IsInstalled=0").Updates)
+            {
+                UpdateEntry newEntry = new UpdateEntry();
+                newEntry.Title = update.Title;
+                newEntry.Description = update.Description;
+                newEntry.SupportUrl = update.SupportUrl;
+                newEntry.Date = update.LastDeploymentChangeTime.ToLongDateString();
+                newEntry.Size = (int)update.MaxDownloadSize;
+                lstUpdate.Add(newEntry);
+                lstUnUpdate.Add(update);
+            }
+        }
+
         // lstUpdate 用于近缓存，更新时不发挥作用
         // lstUnUpdate 从中取得更新项
         static public bool InstallUpdate(ref List<UpdateEntry> lstUpdate, ref List<IUpdate3> lstUnUpdate, List<int> lstChooseUpdate)
