@@ -141,7 +141,16 @@ namespace AutoUpdateApp
                 // The handler is detached while the grid is rebound, so filling the check column
                 // does not count as the user ticking rows.
                 gridUpdate.CellValueChanged -= gridUpdate_CellValueChanged;
-                gridUpdate.DataSource = UserProcessUpdate.GetUpdates();
+                // A finished install leaves no row ticked: the chosen indexes no longer fit the list.
+                if (isInstall)
+                {
+                    CleanOldInfo();
+                    numChooseSize = 0;
+                    UserProcessUpdate.GetUpdates().ForEach(entry => entry.Choose = false);
+                }
+                // The workers refill one list instance; the grid binds a copy, so each result is a
+                // new list to it and the rows it had before leave no current row behind.
+                gridUpdate.DataSource = new List<UpdateEntry>(UserProcessUpdate.GetUpdates());
                 gridUpdate.CellValueChanged += gridUpdate_CellValueChanged;
                 AsyncToolStrip();
                 btnUnUpdate.Enabled = true;

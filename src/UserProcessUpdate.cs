@@ -40,8 +40,7 @@ namespace AutoUpdateApp
         // 用于DataGridView.DataSource来源
         public static List<UpdateEntry> GetUpdates()
         {
-            // The form binds the grid to this same list instance, and the workers clear and refill
-            // that instance.
+            // The workers clear and refill this same list instance, so the form binds a copy of it.
             return lstUserUpdate;
         }
 
