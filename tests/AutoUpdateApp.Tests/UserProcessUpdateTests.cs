@@ -50,7 +50,7 @@ namespace AutoUpdateApp.Tests
             return UserProcessUpdate.GetUpdates().Select(entry => entry.Title).ToList();
         }
 
-        private static List<string> Installed(string path)
+        internal static List<string> Installed(string path)
         {
             return XElement.Load(path).Elements("update").Where(e => (string)e.Attribute("installed") == "true")
                 .Select(e => (string)e.Attribute("title")).ToList();
