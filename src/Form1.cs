@@ -174,16 +174,15 @@ namespace AutoUpdateApp
         }
 
         /// <summary>
-        /// The thresholds and divisors are powers of ten. For example, 25,000,000 shows as "2.5MB"
-        /// and 50,000 shows as "5KB". The KB branch uses integer division, so 15,000 shows as
-        /// "1KB".
+        /// Sizes are bytes; the units are powers of ten. For example, 25,000,000 shows as "25MB"
+        /// and 15,500 shows as "15.5KB"; sizes up to 10,000 show as bytes.
         /// </summary>
         private string FormatSize(int numSize)
         {
             if (numSize > 10000000)
-                return ((float)(numSize / 10000000.0)).ToString() + "MB";
+                return ((float)(numSize / 1000000.0)).ToString() + "MB";
             if (numSize > 10000)
-                return ((float)(numSize / 10000)).ToString() + "KB";
+                return ((float)(numSize / 1000.0)).ToString() + "KB";
             return numSize.ToString();
         }
     }
