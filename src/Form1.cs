@@ -23,9 +23,6 @@ namespace AutoUpdateApp
 
         private void btnUpdated_Click(object sender, EventArgs e)
         {
-            // Resets the selected-size total because this mode shows installed updates, which are
-            // all reported with a size of zero.
-            numChooseSize = 0;
             gridUpdate.DataSource = null;
             isUpdateAction = false;
             CleanOldInfo();
@@ -121,6 +118,7 @@ namespace AutoUpdateApp
         private void CleanOldInfo()
         {
             lstChooseUpdate.Clear();
+            numChooseSize = 0;
             labToolStripUpdateCount.Text = "Count : 0/0";
             labToolStripUpdateSize.Text = "Size : 0/0";
         }
@@ -145,7 +143,6 @@ namespace AutoUpdateApp
                 if (isInstall)
                 {
                     CleanOldInfo();
-                    numChooseSize = 0;
                     UserProcessUpdate.GetUpdates().ForEach(entry => entry.Choose = false);
                 }
                 // The workers refill one list instance; the grid binds a copy, so each result is a
