@@ -73,10 +73,10 @@ namespace AutoUpdateApp
             // timer keeps running.
             if (ar.IsCompleted)
             {
-                isComplete = true;
                 status = Config.ActionStatus.Finish.ToString();
                 numUserUpdateCount = lstUserUpdate.Count;
                 numTotalUpdatesSize = 0;
+                isComplete = true;
             }
         }
 
@@ -97,9 +97,6 @@ namespace AutoUpdateApp
             // 如果结束，完成大量数据初始化
             if (ar.IsCompleted)
             {
-                // isComplete is set before the counts are filled in. A timer tick that falls
-                // between them can rebind the grid with stale totals.
-                isComplete = true;
                 status = Config.ActionStatus.Finish.ToString();
                 numUserUpdateCount = lstUserUpdate.Count;
                 foreach (UpdateEntry entry in lstUserUpdate)
@@ -107,6 +104,7 @@ namespace AutoUpdateApp
                     // The sum is stored in an int. Total sizes above int.MaxValue would overflow.
                     numTotalUpdatesSize += entry.Size;
                 }
+                isComplete = true;
             }
         }
 
@@ -124,12 +122,12 @@ namespace AutoUpdateApp
             caller.EndInvoke(ref lstUserUpdate, ref lstUpdate, ar);
             if (ar.IsCompleted)
             {
-                isComplete = true;
                 status = Config.ActionStatus.Finish.ToString();
                 // After a successful install, the installed rows have already been removed, so
                 // this count drops by the number that were installed.
                 numUserUpdateCount = lstUserUpdate.Count;
                 numTotalUpdatesSize = 0;
+                isComplete = true;
             }
         }
 
