@@ -58,14 +58,43 @@ namespace AutoUpdateApp.Tests
                 new object[] { new DataGridViewCellMouseEventArgs(1, row, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
         }
 
-        [Fact]
-        public void InstallLeavesTheRemainingUpdatesUnticked()
-        {
-            string path = UserProcessUpdateTests.UseCatalog(@"<catalog>
+        private const string Catalog = @"<catalog>
   <update title='KB1' date='2026-11-10' size='25000000'/>
   <update title='KB2' date='2026-11-11' size='5000000'/>
   <update title='KB3' date='2026-11-12' size='50000'/>
-</catalog>");
+  <history title='KB0' date='2026-10-01' result='Succeeded'/>
+</catalog>";
+
+        [Fact]
+        public void TickingRowsShowsTheChosenCountAndSize()
+        {
+            UserProcessUpdateTests.UseCatalog(Catalog);
+            Click("btnUnUpdate");
+            LeftClickRow(0);
+            LeftClickRow(1);
+            Assert.Equal("Count : 2/3", Status("labToolStripUpdateCount"));
+            Assert.Equal("Size : 30MB/30.05MB", Status("labToolStripUpdateSize"));
+            Assert.True(Find<Button>("btnInstall").Enabled);
+
+            LeftClickRow(1);
+            Assert.Equal("Count : 1/3", Status("labToolStripUpdateCount"));
+            Assert.Equal("Size : 25MB/30.05MB", Status("labToolStripUpdateSize"));
+
+            // A new search forgets the chosen size.
+            Click("btnUnUpdate");
+            LeftClickRow(2);
+            Assert.Equal("Size : 50KB/30.05MB", Status("labToolStripUpdateSize"));
+
+            Click("btnUpdated");
+            LeftClickRow(0);
+            Assert.Equal("Count : 1/1", Status("labToolStripUpdateCount"));
+            Assert.False(Find<Button>("btnInstall").Enabled);
+        }
+
+        [Fact]
+        public void InstallLeavesTheRemainingUpdatesUnticked()
+        {
+            string path = UserProcessUpdateTests.UseCatalog(Catalog);
             Click("btnUnUpdate");
             LeftClickRow(0);
             LeftClickRow(2);
