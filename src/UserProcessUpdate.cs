@@ -67,10 +67,17 @@ namespace AutoUpdateApp
             GetUpdatedCallBack caller = (GetUpdatedCallBack)((System.Runtime.Remoting.Messaging.AsyncResult)ar).AsyncDelegate;
             // EndInvoke writes back the ref argument, so lstUserUpdate takes the value the worker
             // left in it.
-            caller.EndInvoke(ref lstUserUpdate, ar);
-            // IsCompleted is checked after EndInvoke. The callback only finishes normally if
-            // EndInvoke did not throw, so a failure in the worker leaves isComplete false and the
-            // timer keeps running.
+            try
+            {
+                caller.EndInvoke(ref lstUserUpdate, ar);
+            }
+            catch (Exception)
+            {
+                // EndInvoke rethrows a failure in the worker: the status shows Error, isComplete
+                // stays false and the timer keeps running.
+                status = Config.ActionStatus.Error.ToString();
+                return;
+            }
             if (ar.IsCompleted)
             {
                 status = Config.ActionStatus.Finish.ToString();
@@ -93,7 +100,15 @@ namespace AutoUpdateApp
             // 产生[异步调用的方式]
             GetUnUpdateCallBack caller = (GetUnUpdateCallBack)((System.Runtime.Remoting.Messaging.AsyncResult)ar).AsyncDelegate;
             // 取得[调用结束之后的返回值的数据]
-            caller.EndInvoke(ref lstUserUpdate, ref lstUpdate, ar);
+            try
+            {
+                caller.EndInvoke(ref lstUserUpdate, ref lstUpdate, ar);
+            }
+            catch (Exception)
+            {
+                status = Config.ActionStatus.Error.ToString();
+                return;
+            }
             // 如果结束，完成大量数据初始化
             if (ar.IsCompleted)
             {
@@ -119,7 +134,15 @@ namespace AutoUpdateApp
         static private void InstallUpdatedCallbackResult(IAsyncResult ar)
         {
             InstallUpdateCallBack caller = (InstallUpdateCallBack)((System.Runtime.Remoting.Messaging.AsyncResult)ar).AsyncDelegate;
-            caller.EndInvoke(ref lstUserUpdate, ref lstUpdate, ar);
+            try
+            {
+                caller.EndInvoke(ref lstUserUpdate, ref lstUpdate, ar);
+            }
+            catch (Exception)
+            {
+                status = Config.ActionStatus.Error.ToString();
+                return;
+            }
             if (ar.IsCompleted)
             {
                 status = Config.ActionStatus.Finish.ToString();

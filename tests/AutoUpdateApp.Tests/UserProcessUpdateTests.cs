@@ -40,12 +40,17 @@ namespace AutoUpdateApp.Tests
             }
         }
 
+        private static void WaitFor(Func<bool> done)
+        {
+            DateTime deadline = DateTime.Now.AddSeconds(20);
+            while (!done() && DateTime.Now < deadline)
+                Thread.Sleep(10);
+        }
+
         private static List<string> Run(Action action)
         {
             action();
-            DateTime deadline = DateTime.Now.AddSeconds(20);
-            while (!UserProcessUpdate.IsComplete && DateTime.Now < deadline)
-                Thread.Sleep(10);
+            WaitFor(() => UserProcessUpdate.IsComplete);
             Assert.True(UserProcessUpdate.IsComplete);
             return UserProcessUpdate.GetUpdates().Select(entry => entry.Title).ToList();
         }
@@ -65,6 +70,13 @@ namespace AutoUpdateApp.Tests
             Assert.Equal(1, UserProcessUpdate.UpdatesCount);
             Assert.Equal(0, UserProcessUpdate.UpdatesSize);
             Assert.Equal("GetInstallUpdates Finish", UserProcessUpdate.Status);
+
+            // A search that throws shows Error and leaves IsComplete false.
+            Environment.SetEnvironmentVariable("WUAPI_CATALOG", Path.Combine(Path.GetTempPath(), "no-such-catalog.xml"));
+            UserProcessUpdate.GetUpdated();
+            WaitFor(() => UserProcessUpdate.Status == "GetInstallUpdates Error");
+            Assert.Equal("GetInstallUpdates Error", UserProcessUpdate.Status);
+            Assert.False(UserProcessUpdate.IsComplete);
         }
 
         [Fact]
