@@ -44,10 +44,11 @@ namespace AutoUpdateApp
 
         private void gridUpdate_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
-            if (e.Button == MouseButtons.Left && e.RowIndex > -1)
+            if (e.Button == MouseButtons.Left && e.RowIndex > -1 && !isInstall)
             {
                 // The check column is read-only, so a left click on any cell of a row flips the
                 // box in code; this raises CellValueChanged, which updates the selection list.
+                // While an install runs no row flips, since its worker reads that list.
                 gridUpdate.Rows[e.RowIndex].Cells[0].Value = !(Boolean)gridUpdate.Rows[e.RowIndex].Cells[0].Value;
             }
         }

@@ -41,6 +41,11 @@ namespace AutoUpdateApp.Tests
         private void Click(string button)
         {
             Find<Button>(button).PerformClick();
+            WaitForAction();
+        }
+
+        private void WaitForAction()
+        {
             DateTime deadline = DateTime.Now.AddSeconds(20);
             while (!Find<Button>("btnUpdated").Enabled && DateTime.Now < deadline)
             {
@@ -98,7 +103,12 @@ namespace AutoUpdateApp.Tests
             Click("btnUnUpdate");
             LeftClickRow(0);
             LeftClickRow(2);
-            Click("btnInstall");
+            // A click while the install runs ticks nothing.
+            Find<Button>("btnInstall").PerformClick();
+            LeftClickRow(1);
+            Assert.False((bool)Grid.Rows[1].Cells[0].Value);
+            Assert.False(Find<Button>("btnInstall").Enabled);
+            WaitForAction();
             Assert.Equal("KB2", Grid.Rows.Cast<DataGridViewRow>().Single().Cells[1].Value);
             Assert.False((bool)Grid.Rows[0].Cells[0].Value);
             Assert.Equal("Count : 0/1", Status("labToolStripUpdateCount"));
