@@ -134,9 +134,10 @@ namespace AutoUpdateApp
         static private void InstallUpdatedCallbackResult(IAsyncResult ar)
         {
             InstallUpdateCallBack caller = (InstallUpdateCallBack)((System.Runtime.Remoting.Messaging.AsyncResult)ar).AsyncDelegate;
+            bool isInstall;
             try
             {
-                caller.EndInvoke(ref lstUserUpdate, ref lstUpdate, ar);
+                isInstall = caller.EndInvoke(ref lstUserUpdate, ref lstUpdate, ar);
             }
             catch (Exception)
             {
@@ -145,7 +146,8 @@ namespace AutoUpdateApp
             }
             if (ar.IsCompleted)
             {
-                status = Config.ActionStatus.Finish.ToString();
+                // A failed install, or one with no session, shows as Error.
+                status = (isInstall ? Config.ActionStatus.Finish : Config.ActionStatus.Error).ToString();
                 // After a successful install, the installed rows have already been removed, so
                 // this count drops by the number that were installed.
                 numUserUpdateCount = lstUserUpdate.Count;

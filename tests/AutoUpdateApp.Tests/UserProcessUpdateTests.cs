@@ -107,6 +107,7 @@ namespace AutoUpdateApp.Tests
             UserUpdate.CreateUpdateSession(null);
             Run(UserProcessUpdate.GetUnUpdated);
             Assert.Equal(new[] { "KB1", "KB2" }, Run(() => UserProcessUpdate.InstallUpdate(new List<int> { 0, 1 })));
+            Assert.Equal("InstallUpdates Error", UserProcessUpdate.Status);
             Assert.Equal(new[] { "KB1", "KB3" }, Installed(path));
         }
 
