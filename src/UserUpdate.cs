@@ -117,6 +117,7 @@ namespace AutoUpdateApp
                     session = null;
                 }
             }
+            WinRegistry.Close();
         }
     }
 }
