@@ -14,7 +14,7 @@ namespace AutoUpdateApp
         // 判断是否安装
         private bool isInstall;
         // 被选择的更新大小
-        private int numChooseSize;
+        private long numChooseSize;
 
         public Form1()
         {
@@ -175,7 +175,7 @@ namespace AutoUpdateApp
         /// Sizes are bytes; the units are powers of ten. For example, 25,000,000 shows as "25MB"
         /// and 15,500 shows as "15.5KB"; sizes up to 10,000 show as bytes.
         /// </summary>
-        private string FormatSize(int numSize)
+        private string FormatSize(long numSize)
         {
             if (numSize > 10000000)
                 return ((float)(numSize / 1000000.0)).ToString() + "MB";

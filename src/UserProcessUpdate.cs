@@ -15,7 +15,7 @@ namespace AutoUpdateApp
         private static bool isComplete;
         private static List<UpdateEntry> lstUserUpdate;
         private static List<IUpdate3> lstUpdate;
-        private static int numTotalUpdatesSize;
+        private static long numTotalUpdatesSize;
         private static int numUserUpdateCount;
 
         public static string Status
@@ -49,7 +49,7 @@ namespace AutoUpdateApp
             get { return numUserUpdateCount; }
         }
 
-        public static int UpdatesSize
+        public static long UpdatesSize
         {
             get { return numTotalUpdatesSize; }
         }
@@ -116,7 +116,6 @@ namespace AutoUpdateApp
                 numUserUpdateCount = lstUserUpdate.Count;
                 foreach (UpdateEntry entry in lstUserUpdate)
                 {
-                    // The sum is stored in an int. Total sizes above int.MaxValue would overflow.
                     numTotalUpdatesSize += entry.Size;
                 }
                 isComplete = true;
