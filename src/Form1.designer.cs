@@ -45,7 +45,7 @@ namespace AutoUpdateApp
             this.colTitle = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.colDate = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.colSupport = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.colServiceID = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.colSize = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.timer1 = new System.Windows.Forms.Timer(this.components);
             this.statusStrip.SuspendLayout();
             this.panButtonGroup.SuspendLayout();
@@ -162,7 +162,7 @@ namespace AutoUpdateApp
             this.colTitle,
             this.colDate,
             this.colSupport,
-            this.colServiceID});
+            this.colSize});
             this.gridUpdate.Dock = System.Windows.Forms.DockStyle.Fill;
             this.gridUpdate.Location = new System.Drawing.Point(0, 0);
             this.gridUpdate.MultiSelect = false;
@@ -211,12 +211,12 @@ namespace AutoUpdateApp
             this.colSupport.Name = "colSupport";
             this.colSupport.ReadOnly = true;
             // 
-            // colServiceID
+            // colSize
             // 
-            this.colServiceID.DataPropertyName = "Size";
-            this.colServiceID.HeaderText = "Size";
-            this.colServiceID.Name = "colServiceID";
-            this.colServiceID.ReadOnly = true;
+            this.colSize.DataPropertyName = "Size";
+            this.colSize.HeaderText = "Size";
+            this.colSize.Name = "colSize";
+            this.colSize.ReadOnly = true;
             // 
             // timer1
             // 
@@ -261,6 +261,6 @@ namespace AutoUpdateApp
         private System.Windows.Forms.DataGridViewTextBoxColumn colTitle;
         private System.Windows.Forms.DataGridViewTextBoxColumn colDate;
         private System.Windows.Forms.DataGridViewTextBoxColumn colSupport;
-        private System.Windows.Forms.DataGridViewTextBoxColumn colServiceID;
+        private System.Windows.Forms.DataGridViewTextBoxColumn colSize;
     }
 }
