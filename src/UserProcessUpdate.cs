@@ -14,7 +14,7 @@ namespace AutoUpdateApp
         private static object action;
         private static bool isComplete;
         private static List<UpdateEntry> lstUserUpdate;
-        private static List<IUpdate3> lstUpdate;
+        private static List<IUpdate3> lstUnUpdate;
         private static long numTotalUpdatesSize;
         private static int numUserUpdateCount;
 
@@ -102,7 +102,7 @@ namespace AutoUpdateApp
             // 取得[调用结束之后的返回值的数据]
             try
             {
-                caller.EndInvoke(ref lstUserUpdate, ref lstUpdate, ar);
+                caller.EndInvoke(ref lstUserUpdate, ref lstUnUpdate, ar);
             }
             catch (Exception)
             {
@@ -136,7 +136,7 @@ namespace AutoUpdateApp
             bool isInstall;
             try
             {
-                isInstall = caller.EndInvoke(ref lstUserUpdate, ref lstUpdate, ar);
+                isInstall = caller.EndInvoke(ref lstUserUpdate, ref lstUnUpdate, ar);
             }
             catch (Exception)
             {
@@ -174,7 +174,7 @@ namespace AutoUpdateApp
             status = Config.ActionStatus.Working.ToString();
             GetUnUpdateCallBack actioner = new GetUnUpdateCallBack(UserUpdate.GetUnUpdate);
             AsyncCallback callResult = new AsyncCallback(GetUnUpdatedCallbackResult);
-            actioner.BeginInvoke(ref lstUserUpdate, ref lstUpdate, callResult, null);
+            actioner.BeginInvoke(ref lstUserUpdate, ref lstUnUpdate, callResult, null);
         }
 
         public static void InstallUpdate(List<int> lstChooseUpdate)
@@ -186,7 +186,7 @@ namespace AutoUpdateApp
             status = Config.ActionStatus.Working.ToString();
             InstallUpdateCallBack actioner = new InstallUpdateCallBack(UserUpdate.InstallUpdate);
             AsyncCallback callResult = new AsyncCallback(InstallUpdatedCallbackResult);
-            actioner.BeginInvoke(ref lstUserUpdate, ref lstUpdate, lstChooseUpdate, callResult, null);
+            actioner.BeginInvoke(ref lstUserUpdate, ref lstUnUpdate, lstChooseUpdate, callResult, null);
         }
 
         /// <summary>
@@ -200,10 +200,10 @@ namespace AutoUpdateApp
                 lstUserUpdate = new List<UpdateEntry>();
             else
                 lstUserUpdate.Clear();
-            if (lstUpdate == null)
-                lstUpdate = new List<IUpdate3>();
+            if (lstUnUpdate == null)
+                lstUnUpdate = new List<IUpdate3>();
             else
-                lstUpdate.Clear();
+                lstUnUpdate.Clear();
             numTotalUpdatesSize = 0;
         }
     }
