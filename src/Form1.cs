@@ -74,7 +74,7 @@ namespace AutoUpdateApp
 
             // Install is offered only in the available-updates mode and only when at least one row
             // is ticked.
-            btnInstall.Enabled = (isUpdateAction && lstChooseUpdate.Count > 0) ? true : false;
+            btnInstall.Enabled = isUpdateAction && lstChooseUpdate.Count > 0;
 
             AsyncToolStrip();
         }
@@ -162,7 +162,7 @@ namespace AutoUpdateApp
             btnUnUpdate.Enabled = isEnable;
             btnUpdated.Enabled = isEnable;
             // Install is re-enabled here only while the isInstall flag is set.
-            btnInstall.Enabled = isInstall == true ? isEnable : false;
+            btnInstall.Enabled = isInstall && isEnable;
         }
 
         private void AsyncToolStrip()
