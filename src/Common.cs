@@ -36,7 +36,7 @@ namespace AutoUpdateApp
         }
 
         /// <summary>
-        /// Only Working and Finish are assigned in the code shown; Start and Error are never set.
+        /// Start is never set.
         /// </summary>
         public enum ActionStatus
         {
